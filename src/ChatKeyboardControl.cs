@@ -1,5 +1,3 @@
-using Alpaca;
-using MoreMountains.Tools;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -19,7 +19,7 @@ public class GameObjectPool
 			go.SetActive(true);
 			return go;
 		}
-		return Object.Instantiate(UGen.SelectRandom(prefabs));
+		return Object.Instantiate(BellaRen.SelectRandom(prefabs));
 	}
 
 	/// <summary>

@@ -1,11 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Alpaca;
-using AWSLambdaHandler.Definitions;
-using Firebase.Auth;
-using Firebase.Database;
 using Sirenix.OdinInspector;
-using Sirenix.Serialization;
 using TMPro;
 
 public class TutorialIndexController : SingleWindow<TutorialIndexController>

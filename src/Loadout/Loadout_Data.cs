@@ -95,15 +95,15 @@ namespace Loadout
 			effectDuration      = core.effectDuration;
 			// 30 is the base speed, so multipliers 1, 1, 2 and 1 give 60.
 			shotSpeed       = 30 * core.shotSpeed      * def.shotSpeed      * muzzle.shotSpeed      * magazine.shotSpeed;
-			projectileCount = UGen.RoundToInt(def.projectileCount);
-			burstCount      = UGen.RoundToInt(def.burstCount);
+			projectileCount = BellaRen.RoundToInt(def.projectileCount);
+			burstCount      = BellaRen.RoundToInt(def.burstCount);
 			shotDuration    = core.shotDuration  * def.shotDuration  * muzzle.shotDuration  * magazine.shotDuration;
 			hpSteal         = core.hpSteal       * def.hpSteal       * muzzle.hpSteal       * magazine.hpSteal;
 			chainDamageGain = core.chainDamage   * def.chainDamage   * muzzle.chainDamage   * magazine.chainDamage;
 			// zapGun ammo combines the def and magazine parts. Other types use core's count alone.
 			shotCount = type == GadgetType.zapGun
-				? UGen.RoundToInt(def.shotCount * magazine.shotCount)
-				: UGen.RoundToInt(core.shotCount);
+				? BellaRen.RoundToInt(def.shotCount * magazine.shotCount)
+				: BellaRen.RoundToInt(core.shotCount);
 			aimAssist    = core.aimAssist || def.aimAssist || muzzle.aimAssist || magazine.aimAssist;
 			burstGap     = def.burstGap;
 			spread       = def.spread;

@@ -1,4 +1,3 @@
-using UGen;
 using UnityEngine;
 
 namespace Quirk

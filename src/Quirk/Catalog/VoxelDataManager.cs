@@ -2,7 +2,6 @@ using Quirk.CMS;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using UGen;
 using UGenEx;
 using UnityEngine;
 

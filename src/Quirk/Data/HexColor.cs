@@ -4,13 +4,13 @@
 
 namespace Quirk.Data
 {
-using FlatBuffers;
+using Google.FlatBuffers;
 
 public struct HexColor : IFlatbufferObject
 {
   private Struct __p;
   public ByteBuffer ByteBuffer { get { return __p.bb; } }
-  public void __init(int _i, ByteBuffer _bb) { __p.bb_pos = _i; __p.bb = _bb; }
+  public void __init(int _i, ByteBuffer _bb) { __p = new Struct(_i, _bb); }
   public HexColor __assign(int _i, ByteBuffer _bb) { __init(_i, _bb); return this; }
 
   public uint Hex { get { return __p.bb.GetUint(__p.bb_pos + 0); } }

@@ -132,7 +132,7 @@ namespace UI.Systems.Social.Privacy
 
         public void UE_Continue()
         {
-            UGen.GALogEvent("Player_Report_Continue");
+            BellaRen.GALogEvent("Player_Report_Continue");
 
             _reasonContainer.gameObject.SetActive(false);
             _additionalCommentsContainer.gameObject.SetActive(true);
@@ -149,7 +149,7 @@ namespace UI.Systems.Social.Privacy
             // same frame are dropped.
             _nextAllowSubmitTime = Time.time + _resendSubmitCooldown;
 
-            UGen.GALogEvent("Player_Report_Submit");
+            BellaRen.GALogEvent("Player_Report_Submit");
 
             _additionalCommentsContainer.gameObject.SetActive(false);
             _reportSentContainer.gameObject.SetActive(true);
@@ -170,7 +170,7 @@ namespace UI.Systems.Social.Privacy
             _blockState = !_blockState;
 
             if (_blockState)
-                UGen.GALogEvent("Player_Block");
+                BellaRen.GALogEvent("Player_Block");
 
             _blockCheckmark.SetActive(_blockState);
         }

@@ -1,0 +1,122 @@
+// The start: does Unity's part and no more. It builds the scene from scene.json with StandIn.Spawn, then reads
+// commands from standard input, one a line:
+//   call <Type> <Method> [json-arg ...]   calls a public method on the scene's component of that type (or a static one)
+//   type <Type> <field> <text>            types text into the input field held in that field
+//   frames <n> / wait <seconds>           runs the loop
+//   show <Type>                           prints the active tree under that component
+//   # ...                                 a comment
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using TMPro;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+internal static class Program
+{
+	private static readonly Assembly[] assemblies = { typeof(SingleWindow<>).Assembly, typeof(Object).Assembly };
+
+	private static void Main(string[] args)
+	{
+		BuildScene(Path.Combine(AppContext.BaseDirectory, "scene.json"));
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+				continue;
+			Console.WriteLine("> " + line);
+			try
+			{
+				Run(line);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("host: " + (e is TargetInvocationException ? e.InnerException : e).Message);
+			}
+		}
+	}
+
+	private static void BuildScene(string path)
+	{
+		var spawned = new Dictionary<string, Component>();
+		foreach (JObject entry in JArray.Parse(File.ReadAllText(path)))
+		{
+			string name = (string)entry["name"];
+			Transform parent = entry["parent"] == null ? null : spawned[(string)entry["parent"]].transform;
+			spawned[name] = StandIn.Spawn(FindType((string)entry["type"]), name, entry["values"]?.ToString(), parent);
+		}
+	}
+
+	private static void Run(string line)
+	{
+		string[] words = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+		switch (words[0])
+		{
+			case "call":
+				Call(FindType(words[1]), words[2], line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries).Skip(3).FirstOrDefault() ?? "");
+				break;
+			case "type":
+				var field = FindType(words[1]).GetField(words[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				((TMP_InputField)field.GetValue(Find(field.DeclaringType))).text = words.Length > 3 ? words[3] : "";
+				break;
+			case "frames":
+				StandIn.Frames(int.Parse(words[1]));
+				break;
+			case "wait":
+				StandIn.Frames((int)Math.Ceiling(float.Parse(words[1]) * 60f));
+				break;
+			case "show":
+				Show(Find(FindType(words[1])).transform, "");
+				break;
+			default:
+				Console.WriteLine("host: unknown command " + words[0]);
+				break;
+		}
+	}
+
+	private static void Call(Type type, string methodName, string arguments)
+	{
+		var values = new List<JToken>();
+		using (var reader = new JsonTextReader(new StringReader(arguments)) { SupportMultipleContent = true })
+			while (reader.Read())
+				values.Add(JToken.ReadFrom(reader));
+		MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
+			.First(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= values.Count && m.GetParameters().Length >= values.Count);
+		object[] parameters = method.GetParameters().Select((p, i) => i < values.Count ? values[i].ToObject(p.ParameterType) : p.DefaultValue).ToArray();
+		object result = method.Invoke(method.IsStatic ? null : Find(type), parameters);
+		if (method.ReturnType != typeof(void))
+			Console.WriteLine(result is string || result == null || !(result is System.Collections.IEnumerable) ? result ?? "null" : JsonConvert.SerializeObject(result));
+	}
+
+	private static Component Find(Type type)
+	{
+		MethodInfo find = typeof(Object).GetMethod(nameof(Object.FindObjectOfType)).MakeGenericMethod(type);
+		return (Component)find.Invoke(null, new object[] { true }) ?? throw new InvalidOperationException("no " + type.Name + " in the scene");
+	}
+
+	private static Type FindType(string name)
+	{
+		return assemblies.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.FullName == name)
+			?? assemblies.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name)
+			?? throw new InvalidOperationException("unknown type " + name);
+	}
+
+	// Prints the active tree: each object's name and the state of its UI elements.
+	private static void Show(Transform transform, string indent)
+	{
+		if (!transform.gameObject.activeInHierarchy)
+			return;
+		var states = transform.gameObject.GetComponents<Component>()
+			.Where(c => c.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType != typeof(Object))
+			.Select(c => c.ToString());
+		Console.WriteLine(indent + transform.gameObject.name + " " + string.Join(" ", states));
+		foreach (Transform child in transform)
+			Show(child, indent + "  ");
+	}
+}

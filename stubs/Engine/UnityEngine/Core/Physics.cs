@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.Physics: there is no physics world, so a ray hits nothing.
+namespace UnityEngine
+{
+    public static class Physics
+    {
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
+        {
+            hitInfo = default;
+            return false;
+        }
+    }
+}

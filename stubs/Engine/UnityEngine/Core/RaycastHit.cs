@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.RaycastHit: where a ray hit.
+namespace UnityEngine
+{
+    public struct RaycastHit
+    {
+        public Vector3 point;
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Events.UnityAction and UnityAction<T0>: the callback types taken by UnityEvent listeners.
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
+}

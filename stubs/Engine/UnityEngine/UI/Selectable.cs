@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.UI.Selectable (Unity UI): the base of interactive UI elements; holds only the interactable flag.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Selectable : UIBehaviour
+    {
+        private bool m_Interactable = true;
+
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set { m_Interactable = value; }
+        }
+    }
+}
