@@ -1,4 +1,5 @@
-// The start: does Unity's part and no more. It builds the scene from scene.json with StandIn.Spawn, then reads
+// The start: does Unity's part and no more. It starts the stand-in backend on 127.0.0.1 (--port, default 5080)
+// and points the game's server URLs at it, builds the scene from scene.json with StandIn.Spawn, then reads
 // commands from standard input, one a line:
 //   call <Type> <Method> [json-arg ...]   calls a public method on the scene's component of that type (or a static one)
 //   type <Type> <field> <text>            types text into the input field held in that field
@@ -10,6 +11,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using GameServer;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TMPro;
@@ -22,6 +24,13 @@ internal static class Program
 
 	private static void Main(string[] args)
 	{
+		int port = args.Length > 1 && args[0] == "--port" ? int.Parse(args[1]) : 5080;
+		using Backend backend = Backend.Start(port);
+		Console.WriteLine("backend: " + backend.Url);
+		_u.Server.auth = backend.Url + "auth/v0/";
+		_u.Server.game = _u.Server.catalog = backend.Url + "game/v0/";
+		_u.Server.email = backend.Url + "email/v0/";
+
 		BuildScene(Path.Combine(AppContext.BaseDirectory, "scene.json"));
 
 		string line;

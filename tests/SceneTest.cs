@@ -21,7 +21,7 @@ public abstract class SceneTest : IDisposable
 
 	private void Record(string message, string stackTrace, LogType type) => logs.Add((message, type));
 
-	public void Dispose()
+	public virtual void Dispose()
 	{
 		Application.logMessageReceived -= Record;
 	}

@@ -5,10 +5,8 @@ using UnityEngine.Networking;
 using System.Collections.Generic;
 using BellaRenEx;
 using BellaRenEx.TRoutines;
-using UEPromise = BellaRenEx.TRoutines.UEPromise;
 using Future = BellaRenEx.TRoutines.Future;
 using TRoutine = BellaRenEx.TRoutines.TRoutine;
-using TRoutines = BellaRenEx.TRoutines.TRoutines;
 using Newtonsoft.Json;
 
 namespace _u {
@@ -166,6 +164,8 @@ namespace _u {
 			// Reads the id from LoginManager.user, so a user must be logged in first.
 			return GetPlayerRecord(LoginManager.user.ugid, successHandler, errorHandler);
 		}
+
+		public TRoutine GetPlayerRecordTRoutine(Action<PlayerResponse> successHandler, Action<ErrorMap> errorHandler = null) => SendAsTRoutine<PlayerResponse>("player/" + LoginManager.user.ugid, successHandler, errorHandler);
 
 		public Coroutine GetPlayerRecordX(Action<PlayerResponse> successHandler, Action<ErrorMap> errorHandler = null) {
 			return Send<PlayerResponse>("player",successHandler,errorHandler);

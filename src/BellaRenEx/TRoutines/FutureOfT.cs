@@ -4,7 +4,7 @@ namespace BellaRenEx.TRoutines
 {
 	/// <summary>
 	/// A value that a routine delivers later; yielding it waits until the value is there or its
-	/// routine has ended without one.
+	/// routine has ended without one; a failed call leaves its error.
 	/// </summary>
 	public class Future<T> : CustomYieldInstruction
 	{
@@ -13,6 +13,8 @@ namespace BellaRenEx.TRoutines
 		public bool isDone { get; private set; }
 
 		public T value { get; private set; }
+
+		public ErrorMap error { get; private set; }
 
 		public override bool keepWaiting => !isDone && routine != null && routine.keepWaiting;
 
@@ -24,6 +26,12 @@ namespace BellaRenEx.TRoutines
 		public void Complete(T value)
 		{
 			this.value = value;
+			isDone = true;
+		}
+
+		public void Fail(ErrorMap error)
+		{
+			this.error = error;
 			isDone = true;
 		}
 	}

@@ -48,46 +48,19 @@ namespace UnityEngine
             return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)Math.Cos(half));
         }
 
-        // Rotation that turns Vector3.forward onto forward, keeping Vector3.up as the up hint.
+        // Rotation that turns Vector3.forward onto forward, keeping Vector3.up as the up hint: a yaw about Y after a
+        // pitch about X.
         public static Quaternion LookRotation(Vector3 forward)
         {
-            double fx = forward.x;
-            double fy = forward.y;
-            double fz = forward.z;
-            double fLength = Math.Sqrt(fx * fx + fy * fy + fz * fz);
-            if (fLength < 1e-9)
+            double length = Math.Sqrt((double)forward.x * forward.x + (double)forward.y * forward.y + (double)forward.z * forward.z);
+            if (length < 1e-9)
             {
                 return identity;
             }
 
-            fx /= fLength;
-            fy /= fLength;
-            fz /= fLength;
-
-            // right = cross(up, forward) with up = (0, 1, 0).
-            double rx = fz;
-            double ry = 0.0;
-            double rz = -fx;
-            double rLength = Math.Sqrt(rx * rx + rz * rz);
-            if (rLength < 1e-6)
-            {
-                // Forward is parallel to up: pitch straight up or down about the X axis.
-                return Euler(fy > 0.0 ? -90f : 90f, 0f, 0f);
-            }
-
-            rx /= rLength;
-            rz /= rLength;
-
-            // up' = cross(forward, right).
-            double ux = fy * rz - fz * ry;
-            double uy = fz * rx - fx * rz;
-            double uz = fx * ry - fy * rx;
-
-            // Rotation matrix with columns right, up', forward.
-            double m00 = rx, m01 = ux, m02 = fx;
-            double m10 = ry, m11 = uy, m12 = fy;
-            double m20 = rz, m21 = uz, m22 = fz;
-            return FromMatrix(m00, m01, m02, m10, m11, m12, m20, m21, m22);
+            double pitch = -Math.Asin(Math.Clamp(forward.y / length, -1.0, 1.0)) * RadToDeg;
+            double yaw = Math.Atan2(forward.x, forward.z) * RadToDeg;
+            return Euler((float)pitch, (float)yaw, 0f);
         }
 
         // Degrees, each in 0..360 (inverse of Euler's Z, X, Y order).
@@ -149,49 +122,6 @@ namespace UnityEngine
                 v.x + q.w * tx + (q.y * tz - q.z * ty),
                 v.y + q.w * ty + (q.z * tx - q.x * tz),
                 v.z + q.w * tz + (q.x * ty - q.y * tx));
-        }
-
-        private static Quaternion FromMatrix(
-            double m00, double m01, double m02,
-            double m10, double m11, double m12,
-            double m20, double m21, double m22)
-        {
-            double trace = m00 + m11 + m22;
-            double qx, qy, qz, qw;
-            if (trace > 0.0)
-            {
-                double s = Math.Sqrt(trace + 1.0) * 2.0;
-                qw = 0.25 * s;
-                qx = (m21 - m12) / s;
-                qy = (m02 - m20) / s;
-                qz = (m10 - m01) / s;
-            }
-            else if (m00 > m11 && m00 > m22)
-            {
-                double s = Math.Sqrt(1.0 + m00 - m11 - m22) * 2.0;
-                qw = (m21 - m12) / s;
-                qx = 0.25 * s;
-                qy = (m01 + m10) / s;
-                qz = (m02 + m20) / s;
-            }
-            else if (m11 > m22)
-            {
-                double s = Math.Sqrt(1.0 + m11 - m00 - m22) * 2.0;
-                qw = (m02 - m20) / s;
-                qx = (m01 + m10) / s;
-                qy = 0.25 * s;
-                qz = (m12 + m21) / s;
-            }
-            else
-            {
-                double s = Math.Sqrt(1.0 + m22 - m00 - m11) * 2.0;
-                qw = (m10 - m01) / s;
-                qx = (m02 + m20) / s;
-                qy = (m12 + m21) / s;
-                qz = 0.25 * s;
-            }
-
-            return new Quaternion((float)qx, (float)qy, (float)qz, (float)qw);
         }
 
         private static float Wrap360(double degrees)

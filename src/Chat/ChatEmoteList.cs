@@ -1,0 +1,6 @@
+/// <summary>
+/// The chat's emoji buttons.
+/// </summary>
+public class ChatEmoteList : EmojiButtonList<ChatEmoteList>
+{
+}

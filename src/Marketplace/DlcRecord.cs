@@ -1,0 +1,7 @@
+/// <summary>
+/// A DLC that the store sells.
+/// </summary>
+public class DlcRecord
+{
+	public int id;
+}

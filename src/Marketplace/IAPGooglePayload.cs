@@ -1,0 +1,7 @@
+/// <summary>
+/// Google Play's part of a store receipt.
+/// </summary>
+public class IAPGooglePayload
+{
+	public IAPGooglePurchaseData data;
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// A player's character in the world.
+/// </summary>
+public class PlayerCharacter : MonoBehaviour
+{
+	/// <summary>
+	/// The local player's ugid, which is the signed-in user's.
+	/// </summary>
+	public static string GetLocalInstanceUgidString()
+	{
+		return LoginManager.user.ugid.ToString();
+	}
+}

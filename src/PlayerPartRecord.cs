@@ -1,0 +1,6 @@
+/// <summary>
+/// A part the player holds.
+/// </summary>
+public class PlayerPartRecord
+{
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// Saving and loading of levels and gizmos.
+/// </summary>
+public class SaveLoadManager : SingleMonoBehaviour<SaveLoadManager>
+{
+	public class LevelResponse
+	{
+	}
+
+	public class SingleLevelResponse
+	{
+	}
+}

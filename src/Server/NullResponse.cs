@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply of a call whose answer is not read.
+/// </summary>
+public class NullResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Building blocks and their groups.
+/// </summary>
+public class BlocksResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The state of the player's personal treasure hunt.
+/// </summary>
+public class CompletePersonalTreasureHuntKeyResponse
+{
+}

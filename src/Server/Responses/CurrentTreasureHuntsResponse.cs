@@ -1,0 +1,6 @@
+/// <summary>
+/// The treasure hunts that are on.
+/// </summary>
+public class CurrentTreasureHuntsResponse
+{
+}

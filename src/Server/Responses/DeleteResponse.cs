@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply to deleting a gizmo.
+/// </summary>
+public class DeleteResponse
+{
+}

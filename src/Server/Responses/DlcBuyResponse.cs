@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply to a DLC purchase check.
+/// </summary>
+public class DlcBuyResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The player's gadgets after a purchase.
+/// </summary>
+public class GadgetsPostResponse
+{
+}

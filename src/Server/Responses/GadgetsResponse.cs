@@ -1,0 +1,6 @@
+/// <summary>
+/// The player's gadgets.
+/// </summary>
+public class GadgetsResponse
+{
+}

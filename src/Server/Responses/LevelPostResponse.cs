@@ -1,0 +1,6 @@
+/// <summary>
+/// The arenas an arena search found.
+/// </summary>
+public class LevelPostResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The loadout a loadout post saved.
+/// </summary>
+public class LoadoutResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The marketplace's items.
+/// </summary>
+public class MarketplaceItemsResponse
+{
+}

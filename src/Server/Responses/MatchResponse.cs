@@ -1,0 +1,9 @@
+/// <summary>
+/// The match endpoint's reply type.
+/// </summary>
+public class MatchResponse
+{
+	public class Data
+	{
+	}
+}

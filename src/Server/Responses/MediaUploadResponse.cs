@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply to a media upload.
+/// </summary>
+public class MediaUploadResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply to ModifyCurrencyRequest.
+/// </summary>
+public class ModifyCurrencyResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply to ModifyFragmentsRequest.
+/// </summary>
+public class ModifyFragmentsResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply to ModifyLevelRequest.
+/// </summary>
+public class ModifyLevelResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply to ModifyTokensRequest.
+/// </summary>
+public class ModifyTokensResponse
+{
+}

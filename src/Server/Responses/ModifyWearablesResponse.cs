@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply to ModifyWearablesRequest.
+/// </summary>
+public class ModifyWearablesResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply to a player report.
+/// </summary>
+public class ReportUserReponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply to buying a SKU.
+/// </summary>
+public class SkuBuyResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// One SKU of the store.
+/// </summary>
+public class SkuResponse
+{
+}

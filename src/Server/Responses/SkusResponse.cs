@@ -1,0 +1,6 @@
+/// <summary>
+/// The store's SKUs.
+/// </summary>
+public class SkusResponse
+{
+}

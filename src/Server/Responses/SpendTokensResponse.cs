@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply to spending a token.
+/// </summary>
+public class SpendTokensResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply to TokenTimerResetRequest.
+/// </summary>
+public class TokenTimerResetResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Avatar traits and their variants.
+/// </summary>
+public class TraitsResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The reply to UpgradePlayerPart.
+/// </summary>
+public class UpgradePlayerPartResponse
+{
+}

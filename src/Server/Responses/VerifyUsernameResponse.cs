@@ -1,0 +1,7 @@
+/// <summary>
+/// Whether a user name may be taken; the email service answers it.
+/// </summary>
+[ResponseEmail]
+public class VerifyUsernameResponse
+{
+}
