@@ -68,7 +68,7 @@ internal static class Program
 		switch (words[0])
 		{
 			case "call":
-				Call(FindType(words[1]), words[2], line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries).Skip(3).FirstOrDefault() ?? "");
+				Call(FindType(words[1]), words[2], words.Length > 3 ? words[3] : "");
 				break;
 			case "type":
 				var field = FindType(words[1]).GetField(words[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
