@@ -1,10 +1,12 @@
 // The start: does Unity's part and no more. It starts the stand-in backend on 127.0.0.1 (--port, default 5080)
 // and points the game's server URLs at it, builds the scene from scene.json with StandIn.Spawn, then reads
 // commands from standard input, one a line:
-//   call <Type> <Method> [json-arg ...]   calls a public method on the scene's component of that type (or a static one)
+//   call <Type> <Method> [json-arg ...]   calls a public or internal method on the scene's component of that type
+//                                         (or a static one); prints what it returns, an object as JSON
 //   type <Type> <field> <text>            types text into the input field held in that field
 //   frames <n> / wait <seconds>           runs the loop
 //   show <Type>                           prints the active tree under that component
+// Where the scene holds several components of one type, <Type> may name one as Type:objectName.
 //   # ...                                 a comment
 using System;
 using System.Collections.Generic;
@@ -68,11 +70,11 @@ internal static class Program
 		switch (words[0])
 		{
 			case "call":
-				Call(FindType(words[1]), words[2], words.Length > 3 ? words[3] : "");
+				Call(words[1], words[2], words.Length > 3 ? words[3] : "");
 				break;
 			case "type":
 				var field = FindType(words[1]).GetField(words[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				((TMP_InputField)field.GetValue(Find(field.DeclaringType))).text = words.Length > 3 ? words[3] : "";
+				((TMP_InputField)field.GetValue(Find(words[1]))).text = words.Length > 3 ? words[3] : "";
 				break;
 			case "frames":
 				StandIn.Frames(int.Parse(words[1]));
@@ -81,7 +83,7 @@ internal static class Program
 				StandIn.Frames((int)Math.Ceiling(float.Parse(words[1]) * 60f));
 				break;
 			case "show":
-				Show(Find(FindType(words[1])).transform, "");
+				Show(Find(words[1]).transform, "");
 				break;
 			default:
 				Console.WriteLine("host: unknown command " + words[0]);
@@ -89,28 +91,34 @@ internal static class Program
 		}
 	}
 
-	private static void Call(Type type, string methodName, string arguments)
+	private static void Call(string target, string methodName, string arguments)
 	{
+		Type type = FindType(target);
 		var values = new List<JToken>();
 		using (var reader = new JsonTextReader(new StringReader(arguments)) { SupportMultipleContent = true })
 			while (reader.Read())
 				values.Add(JToken.ReadFrom(reader));
-		MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
-			.First(m => m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= values.Count && m.GetParameters().Length >= values.Count);
+		MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+			.First(m => (m.IsPublic || m.IsAssembly) && m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= values.Count && m.GetParameters().Length >= values.Count);
 		object[] parameters = method.GetParameters().Select((p, i) => i < values.Count ? values[i].ToObject(p.ParameterType) : p.DefaultValue).ToArray();
-		object result = method.Invoke(method.IsStatic ? null : Find(type), parameters);
+		object result = method.Invoke(method.IsStatic ? null : Find(target), parameters);
 		if (method.ReturnType != typeof(void))
-			Console.WriteLine(result is string || result == null || !(result is System.Collections.IEnumerable) ? result ?? "null" : JsonConvert.SerializeObject(result));
+			Console.WriteLine(result == null || result is string || result is Object || result.GetType().IsPrimitive || result.GetType().IsEnum ? result ?? "null"
+				: JsonConvert.SerializeObject(result, new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore }));
 	}
 
-	private static Component Find(Type type)
+	// The scene's component of the type that <Type> or <Type:objectName> names, inactive ones included.
+	private static Component Find(string target)
 	{
-		MethodInfo find = typeof(Object).GetMethod(nameof(Object.FindObjectOfType)).MakeGenericMethod(type);
-		return (Component)find.Invoke(null, new object[] { true }) ?? throw new InvalidOperationException("no " + type.Name + " in the scene");
+		string[] parts = target.Split(':', 2);
+		Type type = FindType(parts[0]);
+		return Object.FindObjectsOfType(type, true).Cast<Component>().FirstOrDefault(c => parts.Length == 1 || c.gameObject.name == parts[1])
+			?? throw new InvalidOperationException("no " + target + " in the scene");
 	}
 
 	private static Type FindType(string name)
 	{
+		name = name.Split(':')[0];
 		return assemblies.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.FullName == name)
 			?? assemblies.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name)
 			?? throw new InvalidOperationException("unknown type " + name);

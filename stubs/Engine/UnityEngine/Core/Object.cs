@@ -138,17 +138,12 @@ namespace UnityEngine
             StandIn.ScheduleDestroy(obj, Time.time + t);
         }
 
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object
+        public static T FindObjectOfType<T>(bool includeInactive) where T : Object => (T)FindObjectsOfType(typeof(T), includeInactive).FirstOrDefault();
+
+        public static Object[] FindObjectsOfType(Type type, bool includeInactive)
         {
-            foreach (GameObject go in StandIn.sceneObjects.ToArray())
-            {
-                if (go.destroyed || (!includeInactive && !go.activeInHierarchy))
-                    continue;
-                foreach (Component c in go.components)
-                    if (c is T found && !c.destroyed)
-                        return found;
-            }
-            return null;
+            return StandIn.sceneObjects.ToArray().Where(go => !go.destroyed && (includeInactive || go.activeInHierarchy))
+                .SelectMany(go => go.components).Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
         }
 
         internal virtual void DestroyNow()
