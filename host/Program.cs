@@ -60,7 +60,7 @@ internal static class Program
 		{
 			string name = (string)entry["name"];
 			Transform parent = entry["parent"] == null ? null : spawned[(string)entry["parent"]].transform;
-			spawned[name] = StandIn.Spawn(FindType((string)entry["type"]), name, entry["values"]?.ToString(), parent);
+			spawned[name] = StandIn.Spawn(FindType((string)entry["type"]), name, entry["values"]?.ToString(), parent, (bool?)entry["active"] ?? true);
 		}
 	}
 

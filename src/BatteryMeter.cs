@@ -5,6 +5,8 @@ using System.Linq;
 using Sirenix.OdinInspector;
 
 [RequireComponent(typeof(MeterFill))]
+[RequireComponent(typeof(Image))]
+[RequireComponent(typeof(UIGradient))]
 public class BatteryMeter : UIBehaviour
 {
 	/// <summary>
