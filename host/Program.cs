@@ -99,11 +99,13 @@ internal static class Program
 			while (reader.Read())
 				values.Add(JToken.ReadFrom(reader));
 		MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-			.First(m => (m.IsPublic || m.IsAssembly) && m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= values.Count && m.GetParameters().Length >= values.Count);
+			.Where(m => (m.IsPublic || m.IsAssembly) && m.Name == methodName && m.GetParameters().Count(p => !p.IsOptional) <= values.Count && m.GetParameters().Length >= values.Count)
+			// Among overloads, the one taking a JSON string as a string wins.
+			.OrderBy(m => m.GetParameters().Zip(values, (p, v) => (v.Type == JTokenType.String) != (p.ParameterType == typeof(string))).Count(differs => differs)).First();
 		object[] parameters = method.GetParameters().Select((p, i) => i < values.Count ? values[i].ToObject(p.ParameterType) : p.DefaultValue).ToArray();
 		object result = method.Invoke(method.IsStatic ? null : Find(target), parameters);
 		if (method.ReturnType != typeof(void))
-			Console.WriteLine(result == null || result is string || result is Object || result.GetType().IsPrimitive || result.GetType().IsEnum ? result ?? "null"
+			Console.WriteLine(result == null || result is string || result is Component || result is GameObject || result.GetType().IsPrimitive || result.GetType().IsEnum ? result ?? "null"
 				: JsonConvert.SerializeObject(result, new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore }));
 	}
 

@@ -65,6 +65,7 @@ namespace GameServer
             Add("POST media/upload", Upload);
             Add("POST player/report", Report);
             Add("GET player/{}/friends", r => One("friends", Player(r.Args[0])["friends"].DeepClone()));
+            Add("GET player/{}/gizmos", r => One("gizmos", Player(r.Args[0])["gizmos"].DeepClone()));
         }
 
         JToken SignIn(Request r)

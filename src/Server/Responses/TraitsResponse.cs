@@ -1,6 +1,10 @@
+using Quirk.CMS;
+
 /// <summary>
 /// Avatar traits and their variants.
 /// </summary>
 public class TraitsResponse
 {
+	public TraitRecord[] traits;
+	public VariantRecord[] variants;
 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// The gizmos a player has saved.
+/// </summary>
+public class GizmosResponse
+{
+	public GizmoRecord[] gizmos;
+}
