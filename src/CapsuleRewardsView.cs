@@ -6,6 +6,7 @@ using UGenEx;
 using Quirk;
 using UnityEngine;
 using UGenEx.UI;
+using Loadout;
 
 /// <summary>
 /// Drives the reward card shown after a capsule opens. It sets the header and subtitle, and shows

@@ -6,6 +6,16 @@ using UnityEngine;
 public class PlayerCharacter : MonoBehaviour
 {
 	/// <summary>
+	/// The local player's character: the first in the scene; later ones are other players.
+	/// </summary>
+	public static PlayerCharacter localInstance;
+
+	void Awake()
+	{
+		if (!localInstance) localInstance = this;
+	}
+
+	/// <summary>
 	/// The local player's ugid, which is the signed-in user's.
 	/// </summary>
 	public static string GetLocalInstanceUgidString()

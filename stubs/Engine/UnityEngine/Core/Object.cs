@@ -12,10 +12,11 @@ namespace UnityEngine
         private string _name;
         internal bool destroyed;
 
+        // A component's name is its GameObject's, as in Unity.
         public string name
         {
-            get => _name;
-            set => _name = value;
+            get => this is Component c && c.gameObject is GameObject go ? go.name : _name;
+            set { if (this is Component c && c.gameObject is GameObject go) go.name = value; else _name = value; }
         }
 
         private static bool IsNull(Object o) => o is null || o.destroyed;

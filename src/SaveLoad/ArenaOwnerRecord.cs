@@ -1,0 +1,8 @@
+/// <summary>
+/// The player who made a level: ugid and name.
+/// </summary>
+public class ArenaOwnerRecord
+{
+	public int ugid;
+	public string name;
+}
