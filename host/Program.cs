@@ -8,6 +8,7 @@
 //   show <Type>                           prints the active tree under that component
 // Where the scene holds several components of one type, <Type> may name one as Type:objectName.
 //   # ...                                 a comment
+// A scene entry may be "active": false, a "prefab", and point serialized references at other entries with "refs".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -60,8 +61,20 @@ internal static class Program
 		{
 			string name = (string)entry["name"];
 			Transform parent = entry["parent"] == null ? null : spawned[(string)entry["parent"]].transform;
-			spawned[name] = StandIn.Spawn(FindType((string)entry["type"]), name, entry["values"]?.ToString(), parent);
+			spawned[name] = StandIn.Spawn(FindType((string)entry["type"]), name, entry["values"]?.ToString(), parent, (bool?)entry["active"] ?? true);
+			if ((bool?)entry["prefab"] == true)
+				StandIn.MakePrefab(spawned[name].gameObject);
 		}
+		// "refs": {"field": "entry"} points a serialized reference at another entry (at its object for a GameObject
+		// field), in place of the object that scene loading made for it.
+		foreach (JObject entry in JArray.Parse(File.ReadAllText(path)))
+			foreach (var reference in (JObject)entry["refs"] ?? new JObject())
+			{
+				Component owner = spawned[(string)entry["name"]], target = spawned[(string)reference.Value];
+				FieldInfo field = owner.GetType().GetField(reference.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				Object.Destroy(field.GetValue(owner) is Component made ? made.gameObject : (Object)field.GetValue(owner));
+				field.SetValue(owner, field.FieldType == typeof(GameObject) ? target.gameObject : target);
+			}
 	}
 
 	private static void Run(string line)

@@ -40,5 +40,9 @@ public class CustomButtonController : ChatEmoteButton {
 
 	public virtual void SetButton(string msg, Emote emo)
 	{
+		CustomButtonText.text = msg;
+		emote = emo;
+		icon.vectorGraphics = IconOnAsset;
+		isSet = true;
 	}
 }

@@ -37,5 +37,9 @@ public class CustomButtonControllerDesktop : CustomButtonController
 
 	public override void SetButton(string msg, Emote emo)
 	{
+		CustomButtonText.text = msg;
+		emote = emo;
+		Icon.vectorGraphics = IconOnAsset;
+		isSet = true;
 	}
 }

@@ -55,6 +55,7 @@ public class LoginManager : SingleMonoBehaviour<LoginManager>
 		Server.Refresh(data);
 		hasSavedGizmo = data.gizmo_loadouts.IsGreaterThanZero();
 		playerIsLoaded = true;
+		UGenChat.instance?.Initialize();
 	}
 
 	/// <summary>

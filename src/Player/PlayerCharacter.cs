@@ -6,6 +6,19 @@ using UnityEngine;
 public class PlayerCharacter : MonoBehaviour
 {
 	/// <summary>
+	/// The local player's character: the first of the scene.
+	/// </summary>
+	public static PlayerCharacter localInstance;
+
+	public byte team;
+
+	private void Awake()
+	{
+		if (!localInstance)
+			localInstance = this;
+	}
+
+	/// <summary>
 	/// The local player's ugid, which is the signed-in user's.
 	/// </summary>
 	public static string GetLocalInstanceUgidString()

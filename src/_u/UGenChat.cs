@@ -453,7 +453,7 @@ namespace _u
                         if (maleProxyPrefab != null && femaleProxyPrefab != null) {
                             if (!proxies.ContainsKey(sender) || proxies[sender] == null) {
                                 proxies.Remove(sender);
-                                if (proxies.Count > maxProxies) continue;
+                                if (proxies.Count >= maxProxies) continue;
                                 var proxy = Instantiate(gender == LoginManager.PlayerSex.male ? maleProxyPrefab : femaleProxyPrefab);
                                 var proxyComponent = proxy.GetComponent<AvatarProxy>();
                                 proxyComponent.name = playerName;

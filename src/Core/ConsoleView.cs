@@ -1,0 +1,7 @@
+/// <summary>
+/// The in-game console window.
+/// </summary>
+public class ConsoleView : SingleMonoBehaviour<ConsoleView>
+{
+	public ConsoleLog console;
+}

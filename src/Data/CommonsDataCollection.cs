@@ -1,0 +1,7 @@
+/// <summary>
+/// The data of the commons.
+/// </summary>
+[System.Serializable]
+public class CommonsDataCollection
+{
+}
