@@ -10,6 +10,8 @@ public class PlayerCharacter : MonoBehaviour
 	/// </summary>
 	public static PlayerCharacter localInstance;
 
+	public byte team;
+
 	void Awake()
 	{
 		if (!localInstance) localInstance = this;

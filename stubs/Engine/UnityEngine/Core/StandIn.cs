@@ -95,6 +95,15 @@ namespace UnityEngine
             return component;
         }
 
+        // Takes a spawned object out of the scene as a prefab: it no longer runs or is found, and Instantiate makes
+        // live copies of it.
+        public static void MakePrefab(GameObject go)
+        {
+            foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
+                sceneObjects.Remove(t.gameObject);
+            go.inScene = false;
+        }
+
         private static void FillReferences(GameObject go, int depth)
         {
             if (depth > 4)
