@@ -60,7 +60,13 @@ internal static class Program
 		{
 			string name = (string)entry["name"];
 			Transform parent = entry["parent"] == null ? null : spawned[(string)entry["parent"]].transform;
-			spawned[name] = StandIn.Spawn(FindType((string)entry["type"]), name, entry["values"]?.ToString(), parent);
+			Type type = FindType((string)entry["type"]);
+			// An entry naming an object that its parent's spawn made for a field sets the values of that object.
+			Component made = parent?.Cast<Transform>().Where(t => t.gameObject.name == name).SelectMany(t => t.gameObject.GetComponents<Component>()).FirstOrDefault(type.IsInstanceOfType);
+			if (made != null)
+				JsonUtility.FromJsonOverwrite(entry["values"].ToString(), spawned[name] = made);
+			else
+				spawned[name] = StandIn.Spawn(type, name, entry["values"]?.ToString(), parent, (bool?)entry["active"] ?? true);
 		}
 	}
 

@@ -5,6 +5,16 @@ using UnityEngine;
 /// </summary>
 public class PlayerCharacter : MonoBehaviour
 {
+	public static PlayerCharacter localInstance;
+
+	public PlayerAvatar playerAvatar;
+
+	private void Awake()
+	{
+		if (!localInstance)
+			localInstance = this;
+	}
+
 	/// <summary>
 	/// The local player's ugid, which is the signed-in user's.
 	/// </summary>

@@ -65,6 +65,10 @@ namespace GameServer
             Add("POST media/upload", Upload);
             Add("POST player/report", Report);
             Add("GET player/{}/friends", r => One("friends", Player(r.Args[0])["friends"].DeepClone()));
+            Add("GET home/{}/guestbook", Guestbook);
+            Add("POST home/{}/guestbook", r => SetEntry(r, NewEntry(r)));
+            Add("GET home/{}/guestbook/{}", r => One("entry", Entry(r).DeepClone()));
+            Add("POST home/{}/guestbook/{}", UpdateEntry);
         }
 
         JToken SignIn(Request r)
@@ -89,6 +93,7 @@ namespace GameServer
                     l["player"] = ugid;
                 }
                 players.Add(p);
+                arenas.Add(new JObject { ["id"] = -ugid, ["name"] = p["name"] + "'s Home", ["owner"] = ugid, ["tags"] = new JArray("home"), ["plays"] = 0, ["created"] = Now });
             }
             var token = Guid.NewGuid().ToString("N");
             sessions[token] = (int)p["ugid"];
@@ -373,6 +378,45 @@ namespace GameServer
         {
             var report = new JObject { ["id"] = ++reports, ["ugid"] = Player(r["ugid"])["ugid"], ["reason"] = r["reason"], ["comments"] = r["comments"], ["by"] = r.Me["ugid"] };
             return One("report", report);
+        }
+
+        // A home is the arena with the negated id (a player's home is arena -ugid); its guestbook, oldest first.
+        IEnumerable<JToken> Entries(string home)
+        {
+            Check(Find(arenas, (-Int(home, "home")).ToString()) != null, 404, "no home " + home);
+            return seed["guestbook"].Where(e => e["home"].ToString() == home).OrderBy(e => (string)e["timestamp"], StringComparer.Ordinal);
+        }
+
+        JToken Guestbook(Request r)
+        {
+            var entries = Entries(r.Args[0]).ToList();
+            var owners = players.Where(p => entries.Any(e => e["player"].Equals(p["ugid"])));
+            return new JObject { ["owners"] = new JArray(owners.Select(p => Pick(p, "ugid name"))), ["entries"] = new JArray(entries.Select(e => e.DeepClone())) };
+        }
+
+        JToken NewEntry(Request r)
+        {
+            Entries(r.Args[0]);
+            var entry = new JObject { ["id"] = (seed["guestbook"].Count() + 1).ToString(), ["player"] = r.Me["ugid"], ["home"] = int.Parse(r.Args[0]) };
+            ((JArray)seed["guestbook"]).Add(entry);
+            return entry;
+        }
+
+        JToken Entry(Request r) => Entries(r.Args[0]).FirstOrDefault(e => (string)e["id"] == r.Args[1]) ?? throw new Fail(404, "no entry " + r.Args[1]);
+
+        JToken UpdateEntry(Request r)
+        {
+            var entry = Entry(r);
+            Check(entry["player"].Equals(r.Me["ugid"]), 403, "not your entry");
+            return SetEntry(r, entry);
+        }
+
+        static JToken SetEntry(Request r, JToken entry)
+        {
+            entry["emojis"] = new JArray(r.All("emoji"));
+            entry["message"] = r["message"] ?? "";
+            entry["timestamp"] = DateTime.UtcNow.ToString("u");
+            return One("entry", entry.DeepClone());
         }
     }
 }

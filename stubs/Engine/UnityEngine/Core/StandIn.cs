@@ -76,12 +76,13 @@ namespace UnityEngine
             PlayerPrefs.Clear();
         }
 
-        public static T Spawn<T>(string name, string json = null, Transform parent = null) where T : Component => (T)Spawn(typeof(T), name, json, parent);
+        public static T Spawn<T>(string name, string json = null, Transform parent = null, bool active = true) where T : Component => (T)Spawn(typeof(T), name, json, parent, active);
 
         // What scene loading does: a new object holding the component, its empty serialized references filled
         // with new child objects named after the fields (arrays get 4), a field ending in "Prefab" with an object
-        // outside the scene, the given JSON values applied; then Awake and OnEnable run.
-        public static Component Spawn(Type type, string name, string json = null, Transform parent = null)
+        // outside the scene, the given JSON values applied; then Awake and OnEnable run, unless it is spawned
+        // inactive (a window waiting to be pushed).
+        public static Component Spawn(Type type, string name, string json = null, Transform parent = null, bool active = true)
         {
             var go = new GameObject(name);
             go.SetActiveSilently(false);
@@ -90,7 +91,7 @@ namespace UnityEngine
             FillReferences(go, 0);
             if (json != null)
                 JsonUtility.FromJsonOverwrite(json, component);
-            go.SetActive(true);
+            go.SetActive(active);
             return component;
         }
 

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The avatar a player character wears.
+/// </summary>
+public class PlayerAvatar : MonoBehaviour
+{
+	public string CharacterPortraitURL;
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// A level (arena) as the backend keeps it. A home's id is negative.
+/// </summary>
+public class LevelRecord
+{
+	public int id;
+	public string name;
+	public int owner;
+	public string[] tags;
+	public int plays;
+	public long created;
+}

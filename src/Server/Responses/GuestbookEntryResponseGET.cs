@@ -1,0 +1,7 @@
+/// <summary>
+/// One guestbook entry, as read back.
+/// </summary>
+public class GuestbookEntryResponseGET
+{
+	public GuestbookEntry entry;
+}
