@@ -3,6 +3,7 @@
 /// </summary>
 public class DataCollectionManager : SingleMonoBehaviour<DataCollectionManager>
 {
+	public EmojiDataCollection EmojiData = new EmojiDataCollection();
 	public CommonsDataCollection CommonsData = new CommonsDataCollection();
 	public OutpostDataCollection OutpostData = new OutpostDataCollection();
 }

@@ -17,6 +17,11 @@ public static class NetworkManager
 	public static StartMode startMode;
 
 	/// <summary>
+	/// Whether the signed-in player owns the level being played.
+	/// </summary>
+	public static bool ownsLevel;
+
+	/// <summary>
 	/// A room instance name starts with its mode: "timetrial", "ai" or "playground" for the quick matches.
 	/// </summary>
 	public static bool IsInstanceTimeTrialOrAiOrPlayground(string instance)

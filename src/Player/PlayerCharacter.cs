@@ -11,6 +11,7 @@ public class PlayerCharacter : MonoBehaviour
 	public static PlayerCharacter localInstance;
 
 	public byte team;
+	public PlayerAvatar playerAvatar;
 
 	void Awake()
 	{

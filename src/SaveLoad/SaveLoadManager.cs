@@ -2,6 +2,7 @@ using System.Collections;
 using Quirk.Catalog;
 using System.Collections.Generic;
 using UnityEngine;
+using _u;
 
 /// <summary>
 /// Saving and loading of levels and gizmos.
@@ -12,11 +13,6 @@ public class SaveLoadManager : SingleMonoBehaviour<SaveLoadManager>
 	/// The level owners known so far, by ugid.
 	/// </summary>
 	public readonly Dictionary<int, ArenaOwnerRecord> userRecords = new Dictionary<int, ArenaOwnerRecord>();
-
-	/// <summary>
-	/// The level being played.
-	/// </summary>
-	public LevelRecord activeLevel;
 
 	/// <summary>
 	/// The owner's record, or null when the owner is not known.
@@ -32,7 +28,7 @@ public class SaveLoadManager : SingleMonoBehaviour<SaveLoadManager>
 	/// </summary>
 	public void LoadLevel(LevelRecord level)
 	{
-		activeLevel = level;
+		active = level;
 		Debug.Log("Loading level (game mode " + (int)level.GetGameMode() + ")");
 	}
 
@@ -42,6 +38,30 @@ public class SaveLoadManager : SingleMonoBehaviour<SaveLoadManager>
 
 	public class SingleLevelResponse
 	{
+		public LevelRecord level;
+	}
+
+	/// <summary>
+	/// The level being played: the home being visited, once loaded.
+	/// </summary>
+	public static LevelRecord active;
+
+	public LevelRecord GetActiveLevelRecord()
+	{
+		return active;
+	}
+
+	/// <summary>
+	/// Loads the home with that arena id as the active level; the level is ours when the signed-in
+	/// player owns it.
+	/// </summary>
+	public void LoadHome(int arenaId)
+	{
+		SingleMonoBehaviour<Server>.instance.GetArenaById(arenaId, response =>
+		{
+			active = response.level;
+			NetworkManager.ownsLevel = active.owner == LoginManager.user.ugid;
+		});
 	}
 
 	/// <summary>

@@ -102,7 +102,7 @@ public class HudTests : SceneTest
 		rampage.OnPointerClick();
 		index.startMatchModal.Submit();
 		Assert.False(index.gameObject.activeSelf);
-		Assert.Same(rampage.activated, SaveLoadManager.instance.activeLevel);
+		Assert.Same(rampage.activated, SaveLoadManager.active);
 
 		rampage.activated = null;
 		index.startMatchModal.Setup(rampage, null, null);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using _u;
 
 namespace UI.Systems.Social.Profile
@@ -31,7 +32,7 @@ namespace UI.Systems.Social.Profile
 			}
 			Server.instance.GetPlayerRecord(ugid, response =>
 			{
-				var profile = new ProfileData { ugid = ugid, name = response.player.name, avatarImageUrl = response.characters[0].avatar_url };
+				var profile = new ProfileData { ugid = ugid, name = response.player.name, avatarImageUrl = response.characters.FirstOrDefault()?.avatar_url };
 				cache[ugid] = profile;
 				callback(profile);
 			}, error => callback(null));
