@@ -65,7 +65,11 @@ internal static class Program
 			// An entry naming an object that its parent's spawn made for a field sets the values of that object.
 			Component made = parent?.Cast<Transform>().Where(t => t.gameObject.name == name).SelectMany(t => t.gameObject.GetComponents<Component>()).FirstOrDefault(type.IsInstanceOfType);
 			if (made != null)
-				JsonUtility.FromJsonOverwrite(entry["values"].ToString(), spawned[name] = made);
+			{
+				if (entry["values"] != null)
+					JsonUtility.FromJsonOverwrite(entry["values"].ToString(), made);
+				(spawned[name] = made).gameObject.SetActive((bool?)entry["active"] ?? true);
+			}
 			else
 				spawned[name] = StandIn.Spawn(type, name, entry["values"]?.ToString(), parent, (bool?)entry["active"] ?? true);
 			if ((bool?)entry["prefab"] == true)
