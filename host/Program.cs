@@ -53,15 +53,27 @@ internal static class Program
 		}
 	}
 
-	private static void BuildScene(string path)
+	internal static void BuildScene(string path)
 	{
 		var spawned = new Dictionary<string, Component>();
 		foreach (JObject entry in JArray.Parse(File.ReadAllText(path)))
 		{
 			string name = (string)entry["name"];
-			Transform parent = entry["parent"] == null ? null : spawned[(string)entry["parent"]].transform;
-			spawned[name] = StandIn.Spawn(FindType((string)entry["type"]), name, entry["values"]?.ToString(), parent);
+			Transform parent = entry["parent"] == null ? null : Resolve(spawned, (string)entry["parent"]).transform;
+			GameObject onto = entry["on"] == null ? null : Resolve(spawned, (string)entry["on"]);
+			var refs = (entry["refs"] as JObject)?.Properties().ToDictionary(p => p.Name, p => Resolve(spawned, (string)p.Value));
+			spawned[name] = StandIn.Spawn(FindType((string)entry["type"]), name, entry["values"]?.ToString(), parent, onto, refs);
 		}
+	}
+
+	// "Entry" or "Entry.field.field": the object of a spawned entry, or the one held in its fields.
+	private static GameObject Resolve(Dictionary<string, Component> spawned, string path)
+	{
+		string[] names = path.Split('.');
+		object held = spawned[names[0]];
+		foreach (string field in names.Skip(1))
+			held = held.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(held);
+		return held as GameObject ?? ((Component)held).gameObject;
 	}
 
 	private static void Run(string line)

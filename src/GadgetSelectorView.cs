@@ -1,5 +1,5 @@
 using UnityEngine;
-using UnityEngine.UI.Extensions;
+using UnityEngine.UI;
 using System.Collections.Generic;
 
 public class GadgetSelectorView : MonoBehaviour

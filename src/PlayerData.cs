@@ -22,7 +22,7 @@ public class PlayerData
         public override string ToString()
         {
             // Rarity 0 is shown as Common, 1 as Rare, and any other value as Legendary.
-            return string.Format("{0}:{1},{2}", GadgetType, slot, rarity == 0 ? "Common" : rarity == 1 ? " Rare" : "Legendary");
+            return string.Format("{0}:{1},{2}", GadgetType, slot, rarity == 0 ? "Common" : rarity == 1 ? "Rare" : "Legendary");
         }
     }
     

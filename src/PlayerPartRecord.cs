@@ -1,6 +1,8 @@
 /// <summary>
-/// A part the player holds.
+/// A part the player holds, at its level.
 /// </summary>
 public class PlayerPartRecord
 {
+	public int id;
+	public int level;
 }

@@ -465,6 +465,10 @@ namespace _u {
 			return PostLoadouts(loadoutEndpoint + '/' + loadoutId, InventoryType.Gadgets, ids, successHandler, errorHandler);
 		}
 
+		public TRoutine PostUpdateLoadout(int loadoutId, int gadget, string name, int[] parts, LoadoutMetadata meta, Action<LoadoutResponse> successHandler = null, Action<ErrorMap> errorHandler = null) {
+			return SendAsTRoutine(new UpdateLoadoutRequest(loadoutId, BellaRen.Form("gadget", gadget, "name", name, "object", parts, "meta", JsonConvert.SerializeObject(meta)).data), successHandler, errorHandler);
+		}
+
 		public TRoutine PostUpdateGizmoLoadout(int loadoutId, int[] ids, Action<LoadoutResponse> successHandler = null, Action<ErrorMap> errorHandler = null) {
             // Gizmo ids arrive as ints but the shared loadout poster takes strings, so each is
             // converted with the default ToString.

@@ -28,7 +28,7 @@ namespace GameServer
             Add("GET player/{}/arenas", PlayerArenas);
             Add("GET arena/{}", r => One("level", Arena(Find(arenas, r.Args[0]) ?? throw new Fail(404, "no arena " + r.Args[0]))));
             Add("POST character/{}", UpdateCharacter);
-            Add("GET player/gadgets", r => One("gadgets", r.Me["gadgets"].DeepClone()));
+            Add("GET player/gadgets", r => new JObject { ["gadgets"] = r.Me["gadgets"].DeepClone(), ["parts"] = new JArray(((JObject)r.Me["parts"]).Properties().Select(p => new JObject { ["id"] = int.Parse(p.Name), ["level"] = p.Value })) });
             Add("GET gadget/{}/pips", BuyGadget);
             Add("POST player/{}/loadout", NewLoadout);
             Add("POST player/{}/loadout/{}", UpdateLoadout);
@@ -169,9 +169,16 @@ namespace GameServer
             return SetLoadout(r, Find(me["gadget_loadouts"], r.Args[1]) ?? Find(me["gizmo_loadouts"], r.Args[1]) ?? throw new Fail(404, "no loadout " + r.Args[1]));
         }
 
+        // A gadget loadout holds only parts the player owns.
         static JToken SetLoadout(Request r, JToken l)
         {
-            l["parts"] = new JArray(r.All("object").Select(o => Int(o, "object")));
+            var parts = r.All("object").Select(o => Int(o, "object")).ToList();
+            foreach (var p in parts.Where(p => l.Parent == r.Me["gadget_loadouts"]))
+            {
+                Check(r.Me["parts"][p.ToString()] != null, 403, "part " + p + " not owned");
+            }
+            l["parts"] = new JArray(parts);
+            l["meta"] = string.IsNullOrEmpty(r["meta"]) ? l["meta"] : JObject.Parse(r["meta"]);
             l["gadget"] = OptInt(r["gadget"], "gadget") ?? (int)l["gadget"];
             if (!string.IsNullOrEmpty(r["name"]))
             {

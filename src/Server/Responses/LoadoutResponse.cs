@@ -3,4 +3,5 @@
 /// </summary>
 public class LoadoutResponse
 {
+	public LoadoutRecord loadout;
 }

@@ -1,6 +1,8 @@
 /// <summary>
-/// The reply to UpgradePlayerPart.
+/// The reply to UpgradePlayerPart: the part at its new level and the player after paying.
 /// </summary>
 public class UpgradePlayerPartResponse
 {
+	public PlayerPartRecord part;
+	public PlayerRecord player;
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.JsonUtility, through Newtonsoft.Json with Unity's rules: public or [SerializeField]
-// fields only (no properties), no dictionaries, no scene references.
+// fields only (no properties), no dictionaries, no scene references, own types only when [Serializable].
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -46,7 +46,10 @@ namespace UnityEngine
             private static bool Serializable(Type type)
             {
                 Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : type;
-                return !typeof(IDictionary).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(element) && element != typeof(GameObject);
+                // A class or struct of the game's own is serialized only when it is marked [Serializable].
+                bool own = element.Assembly != typeof(object).Assembly && element.Assembly != typeof(Object).Assembly && !element.IsEnum && !typeof(Object).IsAssignableFrom(element);
+                return !typeof(IDictionary).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(element) && element != typeof(GameObject)
+                    && (!own || (element.Attributes & TypeAttributes.Serializable) != 0);
             }
         }
     }

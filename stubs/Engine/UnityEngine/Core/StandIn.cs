@@ -78,19 +78,27 @@ namespace UnityEngine
 
         public static T Spawn<T>(string name, string json = null, Transform parent = null) where T : Component => (T)Spawn(typeof(T), name, json, parent);
 
-        // What scene loading does: a new object holding the component, its empty serialized references filled
+        // What scene loading does: a new object holding the component (or, given onto, that object holding one more),
+        // the references named in refs set to those objects, its other empty serialized references filled
         // with new child objects named after the fields (arrays get 4), a field ending in "Prefab" with an object
         // outside the scene, the given JSON values applied; then Awake and OnEnable run.
-        public static Component Spawn(Type type, string name, string json = null, Transform parent = null)
+        public static Component Spawn(Type type, string name, string json = null, Transform parent = null, GameObject onto = null, IDictionary<string, GameObject> refs = null)
         {
-            var go = new GameObject(name);
+            var go = onto ?? new GameObject(name);
+            bool active = go.activeSelf;
             go.SetActiveSilently(false);
-            go.transform.SetParent(parent, false);
+            if (onto is null)
+                go.transform.SetParent(parent, false);
             Component component = go.AddComponent(type);
+            foreach (var pair in refs ?? new Dictionary<string, GameObject>())
+            {
+                FieldInfo field = type.GetField(pair.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                field.SetValue(component, field.FieldType == typeof(GameObject) ? pair.Value : pair.Value.components.FirstOrDefault(field.FieldType.IsInstanceOfType));
+            }
             FillReferences(go, 0);
             if (json != null)
                 JsonUtility.FromJsonOverwrite(json, component);
-            go.SetActive(true);
+            go.SetActive(active);
             return component;
         }
 
