@@ -54,37 +54,38 @@ internal static class Program
 		}
 	}
 
-	private static void BuildScene(string path)
+	internal static void BuildScene(string path)
 	{
 		var spawned = new Dictionary<string, Component>();
 		foreach (JObject entry in JArray.Parse(File.ReadAllText(path)))
 		{
 			string name = (string)entry["name"];
-			Transform parent = entry["parent"] == null ? null : spawned[(string)entry["parent"]].transform;
+			Transform parent = entry["parent"] == null ? null : Resolve(spawned, (string)entry["parent"]).transform;
 			Type type = FindType((string)entry["type"]);
+			bool active = (bool?)entry["active"] ?? true;
 			// An entry naming an object that its parent's spawn made for a field sets the values of that object.
 			Component made = parent?.Cast<Transform>().Where(t => t.gameObject.name == name).SelectMany(t => t.gameObject.GetComponents<Component>()).FirstOrDefault(type.IsInstanceOfType);
 			if (made != null)
 			{
 				if (entry["values"] != null)
 					JsonUtility.FromJsonOverwrite(entry["values"].ToString(), made);
-				(spawned[name] = made).gameObject.SetActive((bool?)entry["active"] ?? true);
+				(spawned[name] = made).gameObject.SetActive(active);
+				continue;
 			}
-			else
-				spawned[name] = StandIn.Spawn(type, name, entry["values"]?.ToString(), parent, (bool?)entry["active"] ?? true);
-			if ((bool?)entry["prefab"] == true)
-				StandIn.MakePrefab(spawned[name].gameObject);
+			GameObject onto = entry["on"] == null ? null : Resolve(spawned, (string)entry["on"]);
+			var refs = (entry["refs"] as JObject)?.Properties().ToDictionary(p => p.Name, p => Resolve(spawned, (string)p.Value));
+			spawned[name] = StandIn.Spawn(type, name, entry["values"]?.ToString(), parent, active, onto, refs);
 		}
-		// "refs": {"field": "entry"} points a serialized reference at another entry (at its object for a GameObject
-		// field), in place of the object that scene loading made for it.
-		foreach (JObject entry in JArray.Parse(File.ReadAllText(path)))
-			foreach (var reference in (JObject)entry["refs"] ?? new JObject())
-			{
-				Component owner = spawned[(string)entry["name"]], target = spawned[(string)reference.Value];
-				FieldInfo field = owner.GetType().GetField(reference.Key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				Object.Destroy(field.GetValue(owner) is Component made ? made.gameObject : (Object)field.GetValue(owner));
-				field.SetValue(owner, field.FieldType == typeof(GameObject) ? target.gameObject : target);
-			}
+	}
+
+	// "Entry" or "Entry.field.field": the object of a spawned entry, or the one held in its fields.
+	private static GameObject Resolve(Dictionary<string, Component> spawned, string path)
+	{
+		string[] names = path.Split('.');
+		object held = spawned[names[0]];
+		foreach (string field in names.Skip(1))
+			held = held.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(held);
+		return held as GameObject ?? ((Component)held).gameObject;
 	}
 
 	private static void Run(string line)

@@ -13,6 +13,11 @@ public class PlayerCharacter : MonoBehaviour
 	public byte team;
 	public PlayerAvatar playerAvatar;
 
+	/// <summary>
+	/// The hammer's parts as the other players see them.
+	/// </summary>
+	public Loadout.Slots hammerSlots;
+
 	void Awake()
 	{
 		if (!localInstance) localInstance = this;
@@ -24,5 +29,13 @@ public class PlayerCharacter : MonoBehaviour
 	public static string GetLocalInstanceUgidString()
 	{
 		return LoginManager.user.ugid.ToString();
+	}
+
+	/// <summary>
+	/// Shows the hammer with these parts; null takes the melee loadout applied here.
+	/// </summary>
+	public void CmdUpdateHammerMesh(Loadout.Slots slots)
+	{
+		hammerSlots = slots ?? Loadout.Stats.melee.slots;
 	}
 }

@@ -1,6 +1,7 @@
 /// <summary>
 /// The player who made a level: ugid and name.
 /// </summary>
+[System.Serializable]
 public class ArenaOwnerRecord
 {
 	public int ugid;

@@ -1,6 +1,7 @@
 /// <summary>
 /// A level (arena) as the backend and the shipped tutorial data describe it. A home's id is negative.
 /// </summary>
+[System.Serializable]
 public class LevelRecord
 {
 	public int id;

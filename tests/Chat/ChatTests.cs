@@ -96,9 +96,8 @@ public class ChatTests : SceneTest, IClassFixture<BackendFixture>
 	[Fact]
 	public void OtherPlayersInTheCommonsBecomeAtMostEightProxiesThatFollowTheirMessagesAndExpire()
 	{
-		var prefab = StandIn.Spawn<AvatarProxy>("Proxy");
-		StandIn.MakePrefab(prefab.gameObject);
-		chat.maleProxyPrefab = chat.femaleProxyPrefab = prefab.gameObject;
+		StandIn.Spawn(typeof(AvatarProxy), "Proxy", onto: chat.maleProxyPrefab);
+		chat.femaleProxyPrefab = chat.maleProxyPrefab;
 		(NetworkManager.commonsInstance, PhotonNetwork.room) = (5, new Room("commons"));
 		StandIn.Frames(130);
 		ChatClient ava = Other("1~Ava", "5");
