@@ -49,7 +49,7 @@ namespace UnityEngine
                 // A class or struct of the game's own is serialized only when it is marked [Serializable].
                 bool own = element.Assembly != typeof(object).Assembly && element.Assembly != typeof(Object).Assembly && !element.IsEnum && !typeof(Object).IsAssignableFrom(element);
                 return !typeof(IDictionary).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(element) && element != typeof(GameObject)
-                    && (!own || (element.Attributes & TypeAttributes.Serializable) != 0);
+                    && (!own || element.IsDefined(typeof(SerializableAttribute), false));
             }
         }
     }
