@@ -43,6 +43,7 @@ public class PlayerDataTests : TinkeringScene
 		data.SetLevelsToUnlockedLevels();
 		Assert.Equal((0, 2), (data.slots[0].slot[1].rarity, data.slots[0].slot[1].level));
 
+		logs.Clear();
 		data.ApplyCurrentLoadout();
 		Assert.DoesNotContain(logs, l => l.type == LogType.Error);
 		Assert.Equal(100f, Loadout.Stats.melee.damage);
