@@ -10,6 +10,16 @@ using _u;
 public class SaveLoadManager : SingleMonoBehaviour<SaveLoadManager>
 {
 	/// <summary>
+	/// The level being played: a home being visited or a level started, once loaded.
+	/// </summary>
+	public static LevelRecord active;
+
+	public LevelRecord GetActiveLevelRecord()
+	{
+		return active;
+	}
+
+	/// <summary>
 	/// The level owners known so far, by ugid.
 	/// </summary>
 	public readonly Dictionary<int, ArenaOwnerRecord> userRecords = new Dictionary<int, ArenaOwnerRecord>();
@@ -42,16 +52,6 @@ public class SaveLoadManager : SingleMonoBehaviour<SaveLoadManager>
 	}
 
 	/// <summary>
-	/// The level being played: the home being visited, once loaded.
-	/// </summary>
-	public static LevelRecord active;
-
-	public LevelRecord GetActiveLevelRecord()
-	{
-		return active;
-	}
-
-	/// <summary>
 	/// Loads the home with that arena id as the active level; the level is ours when the signed-in
 	/// player owns it.
 	/// </summary>
@@ -69,7 +69,7 @@ public class SaveLoadManager : SingleMonoBehaviour<SaveLoadManager>
 	/// </summary>
 	public IEnumerator LoadGizmoBlocksOnStartupRoutine()
 	{
-		yield return _u.Server.Send<GizmosResponse>("player/" + LoginManager.user.ugid + "/gizmos", response =>
+		yield return Server.Send<GizmosResponse>("player/" + LoginManager.user.ugid + "/gizmos", response =>
 		{
 			foreach (GizmoRecord gizmo in response.gizmos)
 				SingleMonoBehaviour<VoxelDataManager>.instance.SubtractBlockQuantities(gizmo.blocks);
