@@ -193,6 +193,7 @@ public class CapsuleRewardsView : MonoBehaviour
         previousGadgetID = (int)gadgetType;
         Tuple<string, string> titleNames = GetRewardsTitleNamesByGadgetType(gadgetType);
         UpdateRewardsTitleText(titleNames.First, titleNames.Second);
+        ActivateFragmentsGameObject(true);
         switch (gadgetType)
         {
             case GadgetType.rocketLauncher:                

@@ -212,7 +212,7 @@ namespace GameServer
             p["charged_at"] = Now;
         }
 
-        JObject Player(int ugid) => players.Cast<JObject>().FirstOrDefault(p => (int)p["ugid"] == ugid) ?? throw new Fail(404, "no player " + ugid);
+        public JObject Player(int ugid) => players.Cast<JObject>().FirstOrDefault(p => (int)p["ugid"] == ugid) ?? throw new Fail(404, "no player " + ugid);
 
         JObject Player(string ugid) => Player(int.TryParse(ugid, out var n) ? n : -1);
 
@@ -313,7 +313,7 @@ namespace GameServer
             at = charges >= 4 ? now : at;
             p["charges"] = charges;
             p["charged_at"] = at;
-            return new JObject { ["remaining"] = charges, ["unit_wait"] = charges >= 4 ? null : wait - (now - at) };
+            return new JObject { ["remaining"] = charges, ["unit_wait"] = wait - (now - at) };
         }
 
         void SetCharges(JObject p, int charges)

@@ -292,6 +292,7 @@ namespace GameServer
             var p = Target(r);
             var type = r["type"];
             Check(type is "credits" or "crystals" or "pips", 400, "bad currency type " + type);
+            Check(type != "crystals", 403, "crystals are bought with money, not granted");
             Apply(p, type, r["method"], Int(r["amount"], "amount"));
             return One("player", Record(p));
         }

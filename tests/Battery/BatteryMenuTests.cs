@@ -87,14 +87,14 @@ public class BatteryMenuTests : SceneTest
 	[Fact]
 	public void AFullBatteryShowsNoCountdownAndIsNotRechargedAgain()
 	{
-		server.ModifyCurrency("crystals", "add", 300, 0);
-		StandIn.Frame();
+		fixture.backend.Player(LoginManager.player.ugid)["crystals"] = 340;
 		server.TokenTimerReset(2);
 		StandIn.Frame();
 		Open();
 		Assert.Equal("your battery is fully charged!", Text("upperText"));
 		Assert.Equal("", Text("chargeTimer"));
 		Assert.Equal(1f, Child<CanvasGroup>("textGroup").alpha);
+		Assert.DoesNotContain(logs, l => l.type == LogType.Error);
 		string[] meters = Meters();
 		Assert.Equal(new[] { meters[0], meters[0], meters[0], meters[0] }, meters);
 		Assert.NotEqual("empty", meters[0]);

@@ -55,6 +55,8 @@ public class HudTests : SceneTest
 
 		card.CreateFragmentsRewardsElements(Loadout.GadgetType.potatoGun);
 		Assert.Equal(("POTATO GUN", "Fragments"), (Text(card, "rewardsHeaderText"), Text(card, "rewardsSubtitleText")));
+		Assert.True(Child<Transform>(card, "fragmentsGameObject").gameObject.activeSelf);
+		Assert.False(Child<Transform>(card, "creditsGameObject").gameObject.activeSelf);
 		Child<TextMeshProUGUI>(card, "rewardsHeaderText").text = "";
 		card.CreateFragmentsRewardsElements(Loadout.GadgetType.potatoGun);
 		Assert.Equal("", Text(card, "rewardsHeaderText"));
