@@ -8,7 +8,8 @@
 //   show <Type>                           prints the active tree under that component
 // Where the scene holds several components of one type, <Type> may name one as Type:objectName.
 //   # ...                                 a comment
-// A scene entry may be "active": false, a "prefab", and point serialized references at other entries with "refs".
+// A scene entry may be "active": false, go "on" an object already there, point serialized references at other entries
+// with "refs", and, named by a field path, move what a spawn made there under its "parent" (see README).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,17 +62,22 @@ internal static class Program
 		{
 			string name = (string)entry["name"];
 			Transform parent = entry["parent"] == null ? null : Resolve(spawned, (string)entry["parent"]).transform;
-			Type type = FindType((string)entry["type"]);
-			bool active = (bool?)entry["active"] ?? true;
-			// An entry naming an object that its parent's spawn made for a field sets the values of that object.
-			Component made = parent?.Cast<Transform>().Where(t => t.gameObject.name == name).SelectMany(t => t.gameObject.GetComponents<Component>()).FirstOrDefault(type.IsInstanceOfType);
-			if (made != null)
+			// An entry named by a field path ("Entry.field", or "Entry.field.index" for one of an array's) takes what a spawn
+			// made there, as a prefab's layout holds it: moves it (each element of an array) under its parent and sets its values.
+			if (name.Contains('.'))
 			{
-				if (entry["values"] != null)
-					JsonUtility.FromJsonOverwrite(entry["values"].ToString(), made);
-				(spawned[name] = made).gameObject.SetActive(active);
+				object held = Held(spawned, name);
+				foreach (object made in held as Array ?? new[] { held })
+				{
+					if (parent != null)
+						(made as GameObject ?? ((Component)made).gameObject).transform.SetParent(parent, false);
+					if (entry["values"] != null)
+						JsonUtility.FromJsonOverwrite(entry["values"].ToString(), made);
+				}
 				continue;
 			}
+			Type type = FindType((string)entry["type"]);
+			bool active = (bool?)entry["active"] ?? true;
 			GameObject onto = entry["on"] == null ? null : Resolve(spawned, (string)entry["on"]);
 			var refs = (entry["refs"] as JObject)?.Properties().ToDictionary(p => p.Name, p => Resolve(spawned, (string)p.Value));
 			spawned[name] = StandIn.Spawn(type, name, entry["values"]?.ToString(), parent, active, onto, refs);
@@ -81,11 +87,18 @@ internal static class Program
 	// "Entry" or "Entry.field.field": the object of a spawned entry, or the one held in its fields.
 	private static GameObject Resolve(Dictionary<string, Component> spawned, string path)
 	{
+		object held = Held(spawned, path);
+		return held as GameObject ?? ((Component)held).gameObject;
+	}
+
+	// What a path holds: a spawned entry's component, then each field's value, or an array's element by index.
+	private static object Held(Dictionary<string, Component> spawned, string path)
+	{
 		string[] names = path.Split('.');
 		object held = spawned[names[0]];
 		foreach (string field in names.Skip(1))
-			held = held.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(held);
-		return held as GameObject ?? ((Component)held).gameObject;
+			held = held is Array array ? array.GetValue(int.Parse(field)) : held.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(held);
+		return held;
 	}
 
 	private static void Run(string line)

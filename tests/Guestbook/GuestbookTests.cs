@@ -1,8 +1,11 @@
+using System;
+using System.IO;
 using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 using Server = _u.Server;
 
 /// <summary>
@@ -18,22 +21,10 @@ public class GuestbookTests : SceneTest, IClassFixture<BackendFixture>
 	{
 		fixture.PointServerAtBackend();
 		LoginManager.playerIsLoaded = false;
-		StandIn.Spawn<Server>("Server");
-		StandIn.Spawn<MarketplaceController>("Marketplace");
-		StandIn.Spawn<LoginManager>("Login");
-		StandIn.Spawn<TopBar>("TopBar");
-		StandIn.Spawn<DataCollectionManager>("Data");
-		StandIn.Spawn<SaveLoadManager>("SaveLoad");
-		guestbook = StandIn.Spawn<GuestbookMenuController>("Guestbook", active: false);
+		Program.BuildScene(Path.Combine(AppContext.BaseDirectory, "scene.json"));
+		guestbook = Object.FindObjectOfType<GuestbookMenuController>(true);
 		buttons = guestbook.GetComponentsInChildren<GuestbookEmojiElement>(true);
-		for (int i = 0; i < buttons.Length; i++)
-			buttons[i].EmojiType = (Emote)(i + 1);
-		// The strip's images in a parent of their own, as the strip sorts them by sibling index.
-		strip = new GameObject("strip").transform;
-		strip.SetParent(guestbook.transform);
-		foreach (Transform image in guestbook.transform)
-			if (image.name.StartsWith("emojiStrip"))
-				image.SetParent(strip);
+		strip = Child("EmojiStrip");
 		Assert.True(StandIn.Until(() => LoginManager.playerIsLoaded, 10));
 	}
 
@@ -46,7 +37,7 @@ public class GuestbookTests : SceneTest, IClassFixture<BackendFixture>
 		StandIn.Frames(5);
 	}
 
-	private Transform Child(string name) => guestbook.transform.Cast<Transform>().First(t => t.name == name);
+	private Transform Child(string name) => guestbook.GetComponentsInChildren<Transform>(true).First(t => t.name == name);
 
 	private string Label() => Child("guestbookSubmitLabel").GetComponent<TextMeshProUGUI>().text;
 
@@ -131,6 +122,8 @@ public class GuestbookTests : SceneTest, IClassFixture<BackendFixture>
 		int me = LoginManager.user.ugid;
 		Open(-me);
 		Assert.True(Child("noVisitorsLabelGroup").gameObject.activeSelf);
+		Assert.False(strip.gameObject.activeInHierarchy);
+		Assert.False(buttons[0].gameObject.activeInHierarchy);
 		Assert.Empty(Visitors());
 
 		for (int i = 0; i < 21; i++)

@@ -5,6 +5,7 @@ namespace UnityEngine.UI
 {
     public class Selectable : UIBehaviour
     {
+        [SerializeField]
         private bool m_Interactable = true;
 
         public bool interactable
