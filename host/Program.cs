@@ -70,7 +70,7 @@ internal static class Program
 				foreach (object made in held as Array ?? new[] { held })
 				{
 					if (parent != null)
-						(made as GameObject ?? ((Component)made).gameObject).transform.SetParent(parent, false);
+						GameObjectOf(made).transform.SetParent(parent, false);
 					if (entry["values"] != null)
 						JsonUtility.FromJsonOverwrite(entry["values"].ToString(), made);
 				}
@@ -85,11 +85,9 @@ internal static class Program
 	}
 
 	// "Entry" or "Entry.field.field": the object of a spawned entry, or the one held in its fields.
-	private static GameObject Resolve(Dictionary<string, Component> spawned, string path)
-	{
-		object held = Held(spawned, path);
-		return held as GameObject ?? ((Component)held).gameObject;
-	}
+	private static GameObject Resolve(Dictionary<string, Component> spawned, string path) => GameObjectOf(Held(spawned, path));
+
+	private static GameObject GameObjectOf(object held) => held as GameObject ?? ((Component)held).gameObject;
 
 	// What a path holds: a spawned entry's component, then each field's value, or an array's element by index.
 	private static object Held(Dictionary<string, Component> spawned, string path)
