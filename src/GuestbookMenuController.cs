@@ -194,7 +194,8 @@ public class GuestbookMenuController : SingleWindow<GuestbookMenuController> {
 				var playerName = player.name;
 				ProfileData.Get(playerUGID,
 					x => {
-						basicPlayerData.Add(playerUGID, new VisitorData(playerName, x.avatarImageUrl));
+						if (x != null)
+							basicPlayerData.Add(playerUGID, new VisitorData(playerName, x.avatarImageUrl));
 						ownerCount -= 1;
 					});
 			}
@@ -372,7 +373,7 @@ public class GuestbookMenuController : SingleWindow<GuestbookMenuController> {
 
 		for (; i < emojiStrip.Length; i++) {
 			if (i >= _emojis.Length)
-				return;
+				break;
 			Sprite emojiSprite = collection.GetGuestbookEmojiData(_emojis[i]).IconSprite;
 			emojiStrip[i].gameObject.SetActive(true);
 			emojiStrip[i].sprite = emojiSprite;

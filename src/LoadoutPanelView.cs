@@ -101,6 +101,7 @@ public class LoadoutPanelView : Panel
   for (int i = 0; i < tempLoadoutSlotList.Count; i++)
   {
    loadoutParts[i] = tempLoadoutSlotList[i].Part.Record.id;
+   loadoutData.Slots[i].Part = tempLoadoutSlotList[i].Part;
   }
   
   Server.instance.PostUpdateLoadout(loadoutData.Record.id,loadoutData.Record.gadget, tempLoadoutName, loadoutParts, new LoadoutMetadata(),
@@ -154,9 +155,10 @@ public class LoadoutPanelView : Panel
   }
 
   tempLoadoutName = loadoutData.Name;
-  // This holds the same list object as loadoutData.Slots, not a copy, so SetPart also changes the
-  // loaded data's slots.
+  // The slot buttons and SetPart work on these slots; the loaded data keeps copies of them, so
+  // only SaveLoadout changes its parts.
   tempLoadoutSlotList = loadoutData.Slots;
+  loadoutData.Slots = tempLoadoutSlotList.Select(s => new TinkeringUI.Slot { Data = s.Data, Part = s.Part }).ToList();
   SetLoadoutName(loadoutData.Gadget.Data.gadgetType);
 
 
@@ -246,7 +248,7 @@ public class LoadoutPanelView : Panel
   // destination, with or without saving first.
   if (LoadoutChange()) 
    DialogBox.instance.Open("Save changes to your Loadout before exiting?", DelegateUtils.CurryZero<bool>(OnAccept)(exit), "Yes", DelegateUtils.CurryZero<bool>(OnReject)(exit), "No", true, null);
-  else StartCoroutine(TinkeringController.instance.TinkeringView.GoBack());
+  else OnReject(exit);
  }
  
  

@@ -123,10 +123,10 @@ namespace _u {
 			f.AddField("sort_order", data.SortOrder);
 			var searchString = data.SearchString;
 			// A one- or two-character search string is left out entirely, so the search runs
-			// without a text filter. Null or empty values, and three or more characters, are
-			// passed as given.
+			// without a text filter. Three or more characters are passed as given, and null or
+			// empty values as an empty string.
 			if (BellaRen.IsNullOrEmpty(searchString) || searchString.Length >= 3)
-				f.AddField("search_string", searchString);
+				f.AddField("search_string", searchString ?? "");
 			f.AddField("page", data.Page.ToString());
 
 			// Each tag becomes its own repeated "tag" field. A null Tags array sends no tags.

@@ -127,7 +127,8 @@ public class CatalogTests : SceneTest, IClassFixture<GizmoBackendFixture>
 		blocks.AddBlockQuantities(new Dictionary<string, int> { ["2"] = 3 });
 		blocks.SubtractBlockQuantities(new Dictionary<string, int> { ["3"] = 6 });
 		Assert.Equal(new[] { "1", "2", "4" }, VoxelDataManager.GetAvailableGizmoItems().Select(b => b.FriendlyId));
-		Assert.Equal(2, VoxelDataManager.GetItem("2").quantity);
+		// Added to a block left unavailable (-1), the grant counts from 0.
+		Assert.Equal(3, VoxelDataManager.GetItem("2").quantity);
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -82,6 +83,10 @@ public class GuestbookTests : SceneTest, IClassFixture<BackendFixture>
 		Assert.Equal(new[] { "smile", "laugh", "wow" }, Strip());
 		buttons[1].UE_SelectEmoji();
 		Assert.Equal(new[] { "smile", "laugh", "wow", "heart" }, Strip());
+
+		// Fewer emojis set than the strip holds count as they are.
+		guestbook.SetEmojis(new[] { Emote.smile });
+		Assert.Equal(1, guestbook.EmojiCount);
 	}
 
 	[Fact]
@@ -132,5 +137,15 @@ public class GuestbookTests : SceneTest, IClassFixture<BackendFixture>
 		Open(-me);
 		Assert.False(Child("noVisitorsLabelGroup").gameObject.activeSelf);
 		Assert.Equal(20, Visitors().Length);
+
+		// An owner whose profile can't be loaded is left out, and the list still shows.
+		var response = new GuestbookEntriesResponse
+		{
+			owners = new[] { new PlayerRecord { ugid = 2, name = "Bo" }, new PlayerRecord { ugid = 999, name = "Gone" } },
+			entries = new[] { new GuestbookEntry { player = 999, emojis = new string[0] }, new GuestbookEntry { player = 2, emojis = new string[0] } },
+		};
+		typeof(GuestbookMenuController).GetMethod("GuestbookResponse", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(guestbook, new object[] { response });
+		StandIn.Frames(5);
+		Assert.Equal(new[] { "Bo" }, Visitors());
 	}
 }

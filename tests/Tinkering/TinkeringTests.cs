@@ -80,12 +80,25 @@ public class TinkeringTests : TinkeringScene
 		Assert.True(view.MainPanel.gameObject.activeInHierarchy && !panel.gameObject.activeSelf);
 		Assert.Equal(new[] { 1, 2, 3, 4 }, SavedParts());
 
+		// No leaves the loaded loadout as it was.
 		OpenRocketLoadout();
+		Assert.False(panel.LoadoutChange());
+		Assert.Equal(new[] { 0.25f, 0.25f, 0.25f, 0.25f }, Bars());
+		panel.SetPart(controller.GetPartData(Loadout.GadgetType.rocketLauncher, 0, 1));
 		panel.OnLeave(false);
 		DialogBox.instance.Yes();
 		StandIn.Frame();
 		Assert.Equal(new[] { 5, 2, 3, 4 }, SavedParts());
 		Assert.False(panel.gameObject.activeSelf);
+
+		// Unchanged, leaving to exit asks nothing, leaves the screen and restores the light.
+		OpenRocketLoadout();
+		Assert.False(panel.LoadoutChange());
+		LightManager.instance.color = Color.yellow;
+		panel.OnLeave(true);
+		StandIn.Frame();
+		Assert.False(view.gameObject.activeSelf);
+		Assert.Equal(Color.white, LightManager.instance.color);
 	}
 
 	[Fact]

@@ -331,7 +331,7 @@ namespace Quirk.Catalog
         }
 
         /// <summary>
-        /// Adds to the current value, including a -1 left by UpdateBlocks: adding 3 to -1 gives 2.
+        /// Adds to the current value; a -1 left by UpdateBlocks counts as 0, so adding 3 to it gives 3.
         /// </summary>
         public void AddBlockQuantities(Dictionary<string, int> dictionary)
         {
@@ -342,7 +342,7 @@ namespace Quirk.Catalog
                 if (!VoxelDataDB.ContainsKey(item.Key))
                     Debug.LogError("Block data on server has no local data! <" + item.Key + ">");
                 else
-                    VoxelDataDB[item.Key].quantity += item.Value;
+                    VoxelDataDB[item.Key].quantity = Mathf.Max(VoxelDataDB[item.Key].quantity, 0) + item.Value;
             });
         }
 

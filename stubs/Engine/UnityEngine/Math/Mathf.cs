@@ -57,6 +57,11 @@ namespace UnityEngine
             return a < b ? a : b;
         }
 
+        public static int Max(int a, int b)
+        {
+            return a > b ? a : b;
+        }
+
         public static float Lerp(float a, float b, float t)
         {
             return a + (b - a) * Clamp01(t);
