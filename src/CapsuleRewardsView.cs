@@ -225,9 +225,9 @@ public class CapsuleRewardsView : MonoBehaviour
     /// <param name="creditsAmount">The amount of credits.</param>
     public void CreateCreditsRewardsElements(int creditsAmount)
     {
-        // After this, CreateFragmentsRewardsElements ignores a gadget type whose integer value is
-        // 4 until a different type is shown.
-        previousGadgetID = 4;
+        // After this, CreateFragmentsRewardsElements ignores GadgetType.count, the credits key,
+        // until a different type is shown.
+        previousGadgetID = (int)GadgetType.count;
         // Both objects are hidden before the old fragment elements are removed. Only the credits
         // object is shown at the end.
         ActivateCapsuleRewardsGameObject(false);

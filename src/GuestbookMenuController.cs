@@ -388,7 +388,7 @@ public class GuestbookMenuController : SingleWindow<GuestbookMenuController> {
 	/// </summary>
 	public void AddEmoji(GuestbookEmojiElement _element, Emote _emoji) {
 
-		if (emojiCount >= 4) {
+		if (emojiCount >= emojiLimit) {
 			Debug.LogError("Trying to add too many emojis to guestbooks!");
 			return;
 		}
@@ -411,7 +411,7 @@ public class GuestbookMenuController : SingleWindow<GuestbookMenuController> {
 		emojiCount += 1;
 
 		// Once the strip is full, buttons not yet picked are disabled.
-		if (emojiCount >= 4) {
+		if (emojiCount >= emojiLimit) {
 			DisableInactiveButtons();
         }
 	}
@@ -441,7 +441,7 @@ public class GuestbookMenuController : SingleWindow<GuestbookMenuController> {
 
 		SortEmojiStrip(pivot);
 
-		if (emojiCount < 4) {
+		if (emojiCount < emojiLimit) {
 			EnableInactiveButtons();
 		}
 	}

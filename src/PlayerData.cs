@@ -61,7 +61,7 @@ public class PlayerData
             new Loadout.Slots()
         };
 
-        loadouts = new LoadoutData[4];
+        loadouts = new LoadoutData[(int)Loadout.GadgetType.count];
     }
 
     public int coins => LoginManager.player.credits;
@@ -102,7 +102,7 @@ public class PlayerData
         var statsSlots = loadoutData.Slots;
         // There is one stats entry per slot index, and slots with no part or a missing part get
         // empty stats before Apply.
-        var _stats = new PartRecord.Stats[4];
+        var _stats = new PartRecord.Stats[slotCount];
         foreach (TinkeringUI.Slot slot in statsSlots)
         {
             var slotID = slot.Data.GetNativeSlotId();
@@ -122,7 +122,7 @@ public class PlayerData
             _stats[slotID] = record.levels[level].stats;
             this.slots[gadget].slot[slotID].level = level;
         }
-        for (int i = 0; i < 4; i++) {
+        for (int i = 0; i < slotCount; i++) {
             _stats[i] ??= new PartRecord.Stats();
         }
 
@@ -158,12 +158,12 @@ public class PlayerData
     
     public void ApplyCurrentLoadout()
     {
-        for (Loadout.GadgetType type = Loadout.GadgetType.rocketLauncher; (int)type < 4; type++)
+        for (Loadout.GadgetType type = Loadout.GadgetType.rocketLauncher; type < Loadout.GadgetType.count; type++)
         {
-            var stats = new PartRecord.Stats[4];
+            var stats = new PartRecord.Stats[slotCount];
 
             // Melee reads only three slots, so its fourth stat stays empty.
-            for (int j = 0, count = type == Loadout.GadgetType.melee ? 3 : 4; j < count; j++)
+            for (int j = 0, count = type == Loadout.GadgetType.melee ? 3 : slotCount; j < count; j++)
             {
                 Loadout.Slots slot = this.slots[(int)type];
                 byte rarity = slot.slot[j].rarity;
@@ -181,7 +181,7 @@ public class PlayerData
                 stats[j] = record.levels[slot.slot[j].level].stats;
             }
 
-            for (int i = 0; i < 4; i++) {
+            for (int i = 0; i < slotCount; i++) {
                 stats[i] ??= new PartRecord.Stats();
             }
 
@@ -200,7 +200,7 @@ public class PlayerData
     /// </summary>
     public void SetLevelsToUnlockedLevels()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)Loadout.GadgetType.count; i++)
         {
             for (int j = 0; j < slotCount; j++)
             {
@@ -209,8 +209,8 @@ public class PlayerData
 
                 if (id == 0)
                 {
-                    rarity = (byte) 0;
-                    slots[i].slot[j].rarity = (byte) 0;
+                    rarity = 0;
+                    slots[i].slot[j].rarity = 0;
                     id = TinkeringController.instance.GetPartId((Loadout.GadgetType) i, j, rarity);
                 }
 
