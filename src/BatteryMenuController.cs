@@ -97,7 +97,7 @@ public class BatteryMenuController : SingleWindow<BatteryMenuController>
 			return;
 		}
 
-		BellaRen.GALogEvent("SE_CrySptVM", (long)cost);
+		BellaRen.GALogEvent("SE_CrySptVM", cost);
 
 		// Buttons stay locked until both server calls have finished, which stops a second purchase
 		// meanwhile.

@@ -285,13 +285,13 @@ namespace _u
 
                     if (!NetworkManager.isPreLobby && subscribedToProxyChannel)
                     {
-                        var success = chatClient.PublishMessage(GetProxyChannel(), new object[] { null, (byte)GameStateManager.gameState, lastCommonsPosition, player ? player.transform.rotation.eulerAngles.y : 0, (byte)SettingsManager.gender, null, 
+                        chatClient.PublishMessage(GetProxyChannel(), new object[] { null, (byte)GameStateManager.gameState, lastCommonsPosition, player ? player.transform.rotation.eulerAngles.y : 0, (byte)SettingsManager.gender, null, 
                             PhotonNetwork.inRoom ? ((byte)PhotonNetwork.room.PlayerCount) : (byte)0, player ? player.team : (byte)0, PhotonNetwork.inRoom ? PhotonNetwork.room.IsOpen : false, null, PhotonNetwork.inRoom ? PhotonProps.GetInstance(PhotonNetwork.room) : null, LoginManager.appearance, (byte)NetworkManager.startMode,
                             PhotonNetwork.inRoom && PhotonProps.GetLevelId(PhotonNetwork.room) > 0 ? PhotonProps.GetDisplayName(PhotonNetwork.room) : null});
                     }
                     if (!subscribedToProxyChannel && NetworkManager.commonsInstance != -1 && !GameStateManager.isRestarting && PhotonNetwork.inRoom)
                     {
-                        var success = chatClient.Subscribe(new string[] { GetProxyChannel() });
+                        chatClient.Subscribe(new string[] { GetProxyChannel() });
                         Debug.Log($"Subscribed to {GetProxyChannel()}");
                         subscribedToProxyChannel = true;
                     }
@@ -396,14 +396,14 @@ namespace _u
 
             nextDisconnectTime = float.MaxValue;
 
-            var success = chatClient.Subscribe(new string[] { adminChannel, commonsInstanceChannel });
+            chatClient.Subscribe(new string[] { adminChannel, commonsInstanceChannel });
 
             if(!SocialServer.isInitialized)
                 SocialServer.Initialize();
 
             if(roomChatChannel != null)
             {
-                success = chatClient.Subscribe(new string[] { roomChatChannel }, chatHistoryToFetchCommons);
+                chatClient.Subscribe(new string[] { roomChatChannel }, chatHistoryToFetchCommons);
                 SocialServer.onEnterRoom?.Invoke(roomChatChannel);
                 if (NetworkManager.isPreLobby)
                     SocialServer.SendWelcomeMessage();
@@ -504,7 +504,7 @@ namespace _u
                     }
                     else if (command == AdminCommand.queryPlayers)
                     {
-                        var success = chatClient.PublishMessage(adminChannel, new object[] { (byte)AdminCommand.queryResponse });
+                        chatClient.PublishMessage(adminChannel, new object[] { (byte)AdminCommand.queryResponse });
                     }
                     else if(command == AdminCommand.queryResponse)
                     {

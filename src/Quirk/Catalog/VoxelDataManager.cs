@@ -212,8 +212,6 @@ namespace Quirk.Catalog
         // Fills in missing data from server
         public void UpdateBlocks(BlocksResponse.BlockRecord[] blockList)
         {
-            var categoryText = BuildPaletteSubGroup.blockSubGroupPrefix;
-
             if (blockList == null) return;
 
             for (int c = 0; c < blockList.Length; c++)
@@ -266,8 +264,6 @@ namespace Quirk.Catalog
         public void UpdateOwnedBlocks(BlocksResponse.BlockRecord[] blockList, bool additive = false)
         {
             if (blockList == null) return;
-
-            var oldOwnedBlocksList = cachedOwnedList.ToList();
 
             cachedOwnedList.Clear();
             for (int c = 0; c < blockList.Length; c++)
