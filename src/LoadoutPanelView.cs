@@ -55,12 +55,12 @@ public class LoadoutPanelView : Panel
  {
   for (int i = 0; i < StatBars.Count; i++)
   {
-   var migLoadoutStatBar = StatBars[i].GetComponent<LoadoutStatBar>();
+   var loadoutStatBar = StatBars[i].GetComponent<LoadoutStatBar>();
    // Each bar shows the summed stat divided by the gadget's maximum for that stat, so 6 out of a
    // maximum of 12 fills half the bar over 0.3 seconds.
-   float value = GetStatValue(migLoadoutStatBar.StatType);
-   float max = loadoutData.Gadget.StatMaximums[migLoadoutStatBar.StatType];
-   migLoadoutStatBar.MeterFill.Fill(value / max, 0.3f);
+   float value = GetStatValue(loadoutStatBar.StatType);
+   float max = loadoutData.Gadget.StatMaximums[loadoutStatBar.StatType];
+   loadoutStatBar.MeterFill.Fill(value / max, 0.3f);
   }
  }
 

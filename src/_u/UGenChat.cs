@@ -487,7 +487,7 @@ namespace _u
             }
             else if (channelName == adminChannel) {
                 for (var i = 0; i < senders.Length; i++) {
-                    var userStart = senders[i];
+                    var sender = senders[i];
                     var msg = (object[])messages[i];
                     var command = (AdminCommand)(byte)msg[0];
                     if(command == AdminCommand.messageToAll || command == AdminCommand.messageToPlayer)
@@ -508,10 +508,10 @@ namespace _u
                     }
                     else if(command == AdminCommand.queryResponse)
                     {
-                        Debug.Log("User response: " + userStart);
+                        Debug.Log("User response: " + sender);
                         if(allUserCache != null)
-                            allUserCache.AddIfAbsent(UserIdToName(userStart));
-                        SingleMonoBehaviour<ConsoleView>.instance.console.appendLogLine(userStart);
+                            allUserCache.AddIfAbsent(UserIdToName(sender));
+                        SingleMonoBehaviour<ConsoleView>.instance.console.appendLogLine(sender);
                     }
                 }
             }
