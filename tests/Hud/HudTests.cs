@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 21-24: the rampage counter, the capsule reward card, the tutorial index with its start-match
+/// The rampage counter, the capsule reward card, the tutorial index with its start-match
 /// card, and the build tool's redo.
 /// </summary>
 public class HudTests : SceneTest

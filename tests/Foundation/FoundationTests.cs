@@ -6,7 +6,7 @@ using UGenEx;
 using UnityEngine;
 using Xunit;
 
-public class FoundationJobTests : SceneTest
+public class FoundationTests : SceneTest
 {
 	[Fact]
 	public void ResolutionOptionSetsTheScreen()
